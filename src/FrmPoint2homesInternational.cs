@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Microsoft.Web.WebView2.DevToolsProtocolExtension;
 using Newtonsoft.Json;
 using Obsalin.AdvanceScraper;
 using Sunny.UI;
@@ -318,15 +317,15 @@ namespace Obsalin
                 {
 					await Elements.ClickAsync();
 					await Task.Delay(1000);
+					GetDetail();
+					return;
                 }
 			}
-            else
-            {
-				// Next None
-                timer1.Stop();
-                pnlMain.Enabled = true;
-                this.radialMenu1.Visible = true;
-            }
+			// Next None
+			timer1.Stop();
+			pnlMain.Enabled = true;
+			this.radialMenu1.Visible = true;
+			SetIdleState();
 		}
 		public async Task<List<HtmlElement>> GetList()
 		{
@@ -349,6 +348,87 @@ namespace Obsalin
 				Log.Error("", "", e);
 			}
 			return Results;
+		}
+
+		public string ToolName => "Point2homes International";
+		public AppSession Session;
+		public WebView2DevToolsContext Driver;
+		private int d_value;
+		private readonly Random Rnd = new Random();
+
+		public FrmPoint2homesInternational(AppSession session)
+		{
+			InitializeComponent();
+			Session = session;
+			Log.Session = Session;
+			Log.Datas = Session.Logs;
+			Result.Datas = Session.Results;
+			Category.SelectedIndex = Category.FindStringExact(Session.Category);
+			Country.SelectedIndex = Country.FindStringExact(Session.Country);
+			LimitResults.Value = Session.TargetLimit;
+			IsDebug.Checked = Session.IsDebug;
+			IsLoadImages.Checked = Session.IsLoadImage;
+			BtnExportToExcel.Visible = Result.Datas.Count > 0;
+			BtnRefreshList_Click(this, EventArgs.Empty);
+			TranslateForm();
+		}
+
+		/// <summary>
+		/// Reads the cards of the page into the results, then waits for the next page.
+		/// </summary>
+		public async void GetDetail()
+		{
+			try
+			{
+				await Task.Delay(RandomSeconds(Session.Cfg.IntervalListMin, Session.Cfg.IntervalListMax) * 1000);
+				foreach (var Card in await GetList())
+				{
+					if (!Session.IsProcessing) return;
+					var Link = await Card.QuerySelectorAsync<HtmlElement>("a");
+					if (Link == null) continue;
+					var Tel = await Card.QuerySelectorAsync<HtmlElement>("a[href^='tel:']");
+					var Item = new Lead
+					{
+						Name = (await Link.GetTextContentAsync()).Trim(),
+						Url = await Link.GetAttributeAsync("href"),
+						Address = await GetText(Card, ".address"),
+						Price = await GetText(Card, ".price"),
+						Phone = FormatPhone(Tel == null ? "" : (await Tel.GetAttributeAsync("href")).Substring(4)),
+					};
+					if (Result.Datas.Exists(x => x.Url == Item.Url) || !IsPhoneAllowed(Item.Phone)) continue;
+
+					Result.AddData(Item);
+					IncrementProgress();
+					CountNewMessage++;
+					Session.LastUpdate = DateTime.Now;
+					AddLog($"{Item.Name} {Item.Phone}".Trim());
+					if (Progres.Value >= Session.TargetLimit)
+					{
+						SetIdleState();
+						return;
+					}
+					await Task.Delay(RandomSeconds(Session.Cfg.IntervalDetailMin, Session.Cfg.IntervalDetailMax) * 1000);
+				}
+				if (Session.IsProcessing)
+					ShowWaiting(RandomSeconds(Session.Cfg.IntervalNextPageMin, Session.Cfg.IntervalNextPageMax));
+			}
+			catch (Exception e)
+			{
+				Log.Error(ToolName, "GetDetail", e);
+				SetIdleState();
+			}
+		}
+
+		private static async Task<string> GetText(HtmlElement Card, string Selector)
+		{
+			var Element = await Card.QuerySelectorAsync<HtmlElement>(Selector);
+			return Element == null ? "" : (await Element.GetTextContentAsync()).Trim();
+		}
+
+		/// <summary>A whole number of seconds from Min to Max.</summary>
+		private int RandomSeconds(int Min, int Max)
+		{
+			return Rnd.Next(Min, Max + 1);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -4,6 +4,7 @@ using System.Linq;
 using Sunny.UI;
 using System.Windows.Forms;
 using Newtonsoft.Json;
+using Z.ExtensionMethods;
 
 namespace Obsalin
 {

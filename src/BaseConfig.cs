@@ -1,0 +1,7 @@
+namespace Obsalin
+{
+    public class BaseConfig<T> where T : new()
+    {
+        public static T Current { get; set; } = new T();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obsalin
+{
+    /// <summary>A target that a session keeps; this tool sets none.</summary>
+    public class LeadTarget
+    {
+    }
+}
