@@ -190,6 +190,7 @@ namespace Obsalin
       try
       {
         FilterPhoneInitial.Text = FilterPhoneInitial.Text.Replace("; ", ";");
+        FilterPhoneInitial.SelectionStart = FilterPhoneInitial.Text.Length;
         Session.Cfg.FilterPhoneInitial = FilterPhoneInitial.Text;
 
         if (!string.IsNullOrEmpty(PhoneFormat.Text) && !string.IsNullOrEmpty(FilterPhoneInitial.Text))

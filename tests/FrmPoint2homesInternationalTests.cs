@@ -70,7 +70,7 @@ namespace Obsalin.Tests
                 Application.DoEvents();
         }
 
-        /// <summary>The window as Program builds it, shown, with no waits between pages and cards.</summary>
+        // The window as Program builds it, shown, with no waits between pages and cards.
         private void Open()
         {
             Form = new FrmPoint2homesInternational(Program.LoadSession());
@@ -124,6 +124,9 @@ namespace Obsalin.Tests
         {
             Open();
             bool Waited = false;
+            var Debug = new StringWriter();
+            Console.SetOut(Debug);
+            Get<CheckBox>(Form, "IsDebug").Checked = true;
             Start(10);
             Pump(() => (Waited |= Get<Panel>(Form, "pnlWaiting").Visible) && IsIdle);
             Assert.True(Waited && IsIdle);
@@ -131,6 +134,8 @@ namespace Obsalin.Tests
             Assert.Equal(new[] { "House 1", "House 2", "House 3", "House 4", "House 5" }, Results.Select(x => x.Name));
             Assert.Equal(new[] { "/listing/1", "Street 1", "$100", "0812111" }, new[] { Results[0].Url, Results[0].Address, Results[0].Price, Results[0].Phone });
             Assert.Equal(5, Get<ProgressBar>(Form, "Progres").Value);
+            Assert.Equal("House 5", Logs[4].Message);
+            Assert.Contains("[Info] House 1 0812111", Debug.ToString());
             Assert.True(Get<Button>(Form, "BtnExportToExcel").Visible && Get<ComboBox>(Form, "Country").Enabled);
         }
 
@@ -184,7 +189,7 @@ namespace Obsalin.Tests
             Assert.Equal(4, Get<NumericUpDown>(Form, "LimitResults").Value);
         }
 
-        /// <summary>Presses Other options and, once the dialog is up, lets Answer fill and close it.</summary>
+        // Presses Other options and, once the dialog is up, lets Answer fill and close it.
         private void Options(Action<FrmPoint2homesInternationalSetting> Answer)
         {
             var Timer = new System.Windows.Forms.Timer { Interval = 100 };
