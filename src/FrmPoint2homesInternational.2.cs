@@ -73,7 +73,7 @@ namespace Obsalin
             BtnExportToExcel.Visible = Result.Datas.Count > 0 ? true : false;
             timerSaveSetting.Enabled = false;
             timerSaveToDb.Enabled = false;
-            Session.LastUpdate = DateTime.Now;
+            Session.LastUpdate = DateTime.UtcNow;
             SaveToDb();
             SaveSession(false);
         }

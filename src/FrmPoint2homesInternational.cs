@@ -400,7 +400,7 @@ namespace Obsalin
 					Result.AddData(Item);
 					IncrementProgress();
 					CountNewMessage++;
-					Session.LastUpdate = DateTime.Now;
+					Session.LastUpdate = DateTime.UtcNow;
 					AddLog($"{Item.Name} {Item.Phone}".Trim());
 					if (Progres.Value >= Session.TargetLimit)
 					{

@@ -129,11 +129,13 @@ namespace Obsalin
         Session.Cfg.FilterUrls = FilterUrls.Text;
 
 
-        Session.LastUpdate = DateTime.Now;
+        Session.LastUpdate = DateTime.UtcNow;
       }
       catch(Exception ex)
       {
         App.Debug($"btnSave_Click: {step}  {ex.Message}", "btnSave_Click");
+        MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        DialogResult = DialogResult.None;
       }
     }
 
@@ -172,7 +174,7 @@ namespace Obsalin
       IsSaveOnlyHasPhone.Text = ct.IsSaveOnlyHasPhone;
 
       LblInterval.Text = ct.Interval;
-      LblIntervalList.Text = ct.GetDetail;
+      LblIntervalList.Text = ct.GetList;
       LblIntervalNextPage.Text = ct.NextPage;
       LblIntervalDetail.Text = ct.GetDetail;
       LblSecond1.Text = ct.Seconds;

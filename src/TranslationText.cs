@@ -12,6 +12,7 @@ namespace Obsalin
         public string Filters { get; set; } = "Filters";
         public string FilterBlockedUrls { get; set; } = "Blocked URLs (* as wildcard)";
         public string GetDetail { get; set; } = "Get detail";
+        public string GetList { get; set; } = "Get list";
         public string Interval { get; set; } = "Interval";
         public string IsDebug { get; set; } = "Debug";
         public string IsLoadImages { get; set; } = "Load images";

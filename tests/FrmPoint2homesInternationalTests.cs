@@ -189,23 +189,29 @@ namespace Obsalin.Tests
             Assert.Equal(4, Get<NumericUpDown>(Form, "LimitResults").Value);
         }
 
-        // Presses Other options and, once the dialog is up, lets Answer fill and close it.
-        private void Options(Action<FrmPoint2homesInternationalSetting> Answer)
+        // Once a visible form that Find picks is up, lets Answer fill and close it.
+        private static void WhenShown(Func<Form, bool> Find, Action<Form> Answer)
         {
             var Timer = new System.Windows.Forms.Timer { Interval = 100 };
             Timer.Tick += (s, e) =>
             {
-                var Dialog = Application.OpenForms.OfType<FrmPoint2homesInternationalSetting>().FirstOrDefault(x => x.Visible);
-                if (Dialog == null) return;
+                var Shown = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && Find(x));
+                if (Shown == null) return;
                 Timer.Stop();
-                Answer(Dialog);
+                Answer(Shown);
             };
             Timer.Start();
+        }
+
+        // Presses Other options and, once the dialog is up, lets Answer fill and close it.
+        private void Options(Action<FrmPoint2homesInternationalSetting> Answer)
+        {
+            WhenShown(x => x is FrmPoint2homesInternationalSetting, x => Answer((FrmPoint2homesInternationalSetting)x));
             Get<Button>(Form, "BtnOtherOptions").PerformClick();
         }
 
         [Fact]
-        public void Options_OkStoresTheFieldsWithDefaultIntervals_AndCancelKeepsTheSession()
+        public void Options_OkStoresTheFieldsWithDefaultIntervals_AndABadIntervalOrCancelKeepsTheSession()
         {
             Open();
             string Preview = null;
@@ -222,6 +228,17 @@ namespace Obsalin.Tests
             Assert.StartsWith("6281*; 6282*", Preview);
             Assert.Equal(new[] { 10, 30, 15, 30, 5, 20 }, new[] { Cfg.IntervalListMin, Cfg.IntervalListMax, Cfg.IntervalNextPageMin, Cfg.IntervalNextPageMax, Cfg.IntervalDetailMin, Cfg.IntervalDetailMax });
             Assert.Equal("81;82", Program.LoadSession().Cfg.FilterPhoneInitial);
+
+            Form Message = null;
+            Options(Dialog =>
+            {
+                Get<TextBox>(Dialog, "IntervalListMin").Text = "7";
+                Get<TextBox>(Dialog, "IntervalListMax").Text = "abc";
+                WhenShown(x => x != Form && x != Dialog, x => { Message = x; x.Close(); });
+                Dialog.AcceptButton.PerformClick();
+            });
+            Assert.NotNull(Message);
+            Assert.Equal(new[] { 10, 10 }, new[] { Form.Session.Cfg.IntervalListMin, Program.LoadSession().Cfg.IntervalListMin });
 
             Options(Dialog =>
             {
