@@ -118,9 +118,9 @@ namespace Obsalin
 
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if (d_value > 1 && Session.IsProcessing)
+            if (WaitingSeconds > 1 && Session.IsProcessing)
             {
-                ShowWaiting(d_value - 1);
+                ShowWaiting(WaitingSeconds - 1);
                 return;
             }
             timer1.Stop();

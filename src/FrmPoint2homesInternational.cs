@@ -258,11 +258,11 @@ namespace Obsalin
             {
                 this.timer1.Stop();
 
-                this.d_value = inSecond;
+                this.WaitingSeconds = inSecond;
                 this.pnlMain.Enabled = false;
                 this.radialMenu1.Visible = false;
                 this.pnlWaiting.Visible = true;
-                this.WaitingDescription.Text = "Message please wait for max " + this.d_value + " Seconds...";
+                this.WaitingDescription.Text = "Message please wait for max " + this.WaitingSeconds + " Seconds...";
 
                 this.timer1.Start();
             }));
@@ -274,24 +274,24 @@ namespace Obsalin
 		}
 		public void TranslateForm()
 		{
-			TranslationText SK = BaseConfig<TranslationText>.Current;
-			(LblCategory).Text = SK.Category;
-			(LblLimitResults).Text = SK.LimitResults;
-			(LblData).Text = SK.Data;
-			(LblSaveToList).Text = SK.SaveToList;
-			(LblOptions).Text = SK.Options;
-			(IsDebug).Text = SK.IsDebug;
-			(IsLoadImages).Text = SK.IsLoadImages;
-			(BtnProses).Text = SK.Start;
-			(BtnContinue).Text = SK.Continue;
-			(BtnExportToExcel).Text = SK.ExportToExcel;
-			(BtnOtherOptions).Text = SK.OtherOptions;
-			(BtnActions).Text = SK.Actions;
-			(MnClearCache).Text = SK.ClearCache;
-			(MnTest).Text = SK.Test;
-			(TabProcess).Text = SK.Process;
-			(TabResult).Text = SK.Results;
-			(TabLogs).Text = SK.Logs;
+			TranslationText Translation = BaseConfig<TranslationText>.Current;
+			(LblCategory).Text = Translation.Category;
+			(LblLimitResults).Text = Translation.LimitResults;
+			(LblData).Text = Translation.Data;
+			(LblSaveToList).Text = Translation.SaveToList;
+			(LblOptions).Text = Translation.Options;
+			(IsDebug).Text = Translation.IsDebug;
+			(IsLoadImages).Text = Translation.IsLoadImages;
+			(BtnProses).Text = Translation.Start;
+			(BtnContinue).Text = Translation.Continue;
+			(BtnExportToExcel).Text = Translation.ExportToExcel;
+			(BtnOtherOptions).Text = Translation.OtherOptions;
+			(BtnActions).Text = Translation.Actions;
+			(MnClearCache).Text = Translation.ClearCache;
+			(MnTest).Text = Translation.Test;
+			(TabProcess).Text = Translation.Process;
+			(TabResult).Text = Translation.Results;
+			(TabLogs).Text = Translation.Logs;
 			Log?.Translate();
 			Result?.Translate();
 		}
@@ -353,7 +353,7 @@ namespace Obsalin
 		public string ToolName => "Point2homes International";
 		public AppSession Session;
 		public WebView2DevToolsContext Driver;
-		private int d_value;
+		private int WaitingSeconds;
 		private readonly Random Rnd = new Random();
 
 		public FrmPoint2homesInternational(AppSession session)

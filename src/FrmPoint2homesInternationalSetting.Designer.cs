@@ -70,7 +70,7 @@ namespace Obsalin
       IsSaveOnlyHasPhone.CheckedChanged += new EventHandler(IsSaveOnlyHasPhone_CheckedChanged);
       BtnReset.Click += new EventHandler(BtnReset_Click);
       btnOK.Click += new EventHandler(btnOK_Click);
-      Load += new EventHandler(FrmInstagramSetting_Load);
+      Load += new EventHandler(FrmPoint2homesInternationalSetting_Load);
 
       ClientSize = new Size(600, 520);
       StartPosition = FormStartPosition.CenterParent;

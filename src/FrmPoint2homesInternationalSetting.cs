@@ -11,7 +11,7 @@ namespace Obsalin
   public partial class FrmPoint2homesInternationalSetting : UIEditForm
   {
     private AppSession Session;
-    private bool SdhInit = false;
+    private bool IsLoaded = false;
     private System.ComponentModel.IContainer components = null;
     private UITabControl Tab1;
     private TabPage TabOptions;
@@ -66,13 +66,13 @@ namespace Obsalin
     private void PhoneFormat_SelectedIndexChanged(object sender, EventArgs e)
     {
       Session.Cfg.PhoneFormat = PhoneFormat.Text;
-      if (SdhInit) SetFilterPhoneInitial();
+      if (IsLoaded) SetFilterPhoneInitial();
     }
 
-    private void FrmInstagramSetting_Load(object sender,  EventArgs e)
+    private void FrmPoint2homesInternationalSetting_Load(object sender,  EventArgs e)
     {
       SetCfg(Session.Cfg);
-      SdhInit = true;
+      IsLoaded = true;
       SetFilterPhoneInitial();
     }
 
@@ -141,7 +141,7 @@ namespace Obsalin
 
     private void FilterPhoneInitial_TextChanged(object sender, EventArgs e)
     {
-      if(SdhInit) SetFilterPhoneInitial();
+      if(IsLoaded) SetFilterPhoneInitial();
     }
 
     public void SetCfg(AppSettings cfg)
@@ -197,14 +197,14 @@ namespace Obsalin
 
         if (!string.IsNullOrEmpty(PhoneFormat.Text) && !string.IsNullOrEmpty(FilterPhoneInitial.Text))
         {
-          string dep = PhoneFormat.Text.GetBetween("(#", ")");
+          string phoneCode = PhoneFormat.Text.GetBetween("(#", ")");
           if (!string.IsNullOrEmpty(FilterPhoneInitial.Text))
           {
-            var arry = FilterPhoneInitial.Text.Split(";", StringSplitOptions.None).ToList();
+            var initials = FilterPhoneInitial.Text.Split(";", StringSplitOptions.None).ToList();
             List<string> lst = new List<string>();
-            foreach (var item in arry)
+            foreach (var item in initials)
             {
-              lst.Add($"{dep}{item}*");
+              lst.Add($"{phoneCode}{item}*");
             }
             result = string.Join("; ", lst);
           }
