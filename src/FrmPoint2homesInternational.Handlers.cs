@@ -70,7 +70,7 @@ namespace Obsalin
             BtnProses.Text = TranslationText.Current.Start;
             BtnProses.Enabled = true;
             Progres.Visible = false;
-            BtnExportToExcel.Visible = Result.Datas.Count > 0 ? true : false;
+            BtnExportToExcel.Visible = Result.Datas.Count > 0;
             timerSaveSetting.Enabled = false;
             timerSaveToDb.Enabled = false;
             Session.LastUpdate = DateTime.UtcNow;

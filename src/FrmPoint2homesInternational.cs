@@ -275,23 +275,23 @@ namespace Obsalin
 		public void TranslateForm()
 		{
 			TranslationText Translation = BaseConfig<TranslationText>.Current;
-			(LblCategory).Text = Translation.Category;
-			(LblLimitResults).Text = Translation.LimitResults;
-			(LblData).Text = Translation.Data;
-			(LblSaveToList).Text = Translation.SaveToList;
-			(LblOptions).Text = Translation.Options;
-			(IsDebug).Text = Translation.IsDebug;
-			(IsLoadImages).Text = Translation.IsLoadImages;
-			(BtnProses).Text = Translation.Start;
-			(BtnContinue).Text = Translation.Continue;
-			(BtnExportToExcel).Text = Translation.ExportToExcel;
-			(BtnOtherOptions).Text = Translation.OtherOptions;
-			(BtnActions).Text = Translation.Actions;
-			(MnClearCache).Text = Translation.ClearCache;
-			(MnTest).Text = Translation.Test;
-			(TabProcess).Text = Translation.Process;
-			(TabResult).Text = Translation.Results;
-			(TabLogs).Text = Translation.Logs;
+			LblCategory.Text = Translation.Category;
+			LblLimitResults.Text = Translation.LimitResults;
+			LblData.Text = Translation.Data;
+			LblSaveToList.Text = Translation.SaveToList;
+			LblOptions.Text = Translation.Options;
+			IsDebug.Text = Translation.IsDebug;
+			IsLoadImages.Text = Translation.IsLoadImages;
+			BtnProses.Text = Translation.Start;
+			BtnContinue.Text = Translation.Continue;
+			BtnExportToExcel.Text = Translation.ExportToExcel;
+			BtnOtherOptions.Text = Translation.OtherOptions;
+			BtnActions.Text = Translation.Actions;
+			MnClearCache.Text = Translation.ClearCache;
+			MnTest.Text = Translation.Test;
+			TabProcess.Text = Translation.Process;
+			TabResult.Text = Translation.Results;
+			TabLogs.Text = Translation.Logs;
 			Log?.Translate();
 			Result?.Translate();
 		}
@@ -304,7 +304,7 @@ namespace Obsalin
 			try
 			{
 				var DisableButton = await Driver.QuerySelectorAsync<HtmlElement>("ul.pagination > li.pagination__next.disabled");
-				if (DisableButton != null) IsNext = false; else IsNext = true;
+				IsNext = DisableButton == null;
 			}
 			catch (Exception e)
 			{
@@ -321,7 +321,7 @@ namespace Obsalin
 					return;
                 }
 			}
-			// Next None
+			// No next page
 			timer1.Stop();
 			pnlMain.Enabled = true;
 			this.radialMenu1.Visible = true;
